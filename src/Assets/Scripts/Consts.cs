@@ -1,0 +1,4 @@
+public static class Consts
+{
+    public static readonly float GROUND_WIDTH = 8;//场地宽度
+}

@@ -1,0 +1,10 @@
+public abstract class AbstractState
+{
+    public virtual void update()
+    {
+    }
+
+    public virtual void preMatchHandleEvent(MatchEvent e)
+    {
+    }
+}

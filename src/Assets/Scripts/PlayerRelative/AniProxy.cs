@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AniProxy
+{
+    public readonly Animation animation;
+
+    public AniProxy(Animation animation)
+    {
+        this.animation = animation;
+    }
+}

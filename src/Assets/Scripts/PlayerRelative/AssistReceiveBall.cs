@@ -1,0 +1,6 @@
+public class AssistReceiveBall : PlayerState
+{
+    public AssistReceiveBall(Player player) : base(player)
+    {
+    }
+}

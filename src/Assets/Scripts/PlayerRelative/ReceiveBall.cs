@@ -1,0 +1,4 @@
+public class ReceiveBall
+{
+    public static readonly string ANI_RECEIVEBALL = "jieqiu";
+}

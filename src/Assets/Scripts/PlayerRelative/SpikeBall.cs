@@ -1,0 +1,4 @@
+public class SpikeBall
+{
+    public static readonly string ANI_SPIKE = "kouqiu";
+}

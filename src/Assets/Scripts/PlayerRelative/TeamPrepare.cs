@@ -1,0 +1,6 @@
+public class TeamPrepare : PlayerState
+{
+    public TeamPrepare(Player player) : base(player)
+    {
+    }
+}

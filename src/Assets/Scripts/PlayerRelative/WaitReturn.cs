@@ -1,0 +1,6 @@
+public class WaitReturn : PlayerState
+{
+    public WaitReturn(Player player) : base(player)
+    {
+    }
+}
