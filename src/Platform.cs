@@ -88,8 +88,9 @@ public class Platform : MonoBehaviour {
 				if(_instance == null)
 				{
 					var platformGo = new GameObject("Platform");
-					_instance = platformGo.AddComponent<Platform>();
-					_instance.Awake();
+					Platform platform = platformGo.AddComponent<Platform>();
+					if(_instance == null)
+						platform.Awake();
 					DontDestroyOnLoad(_instance.gameObject);
 				}
 			}
@@ -416,6 +417,7 @@ public class Platform : MonoBehaviour {
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		string imagePath =  Application.persistentDataPath + "/" + System.DateTime.Now.ToFileTime() + ".png";
 		System.IO.File.WriteAllBytes(imagePath, screenshot);
 		if(null != onFinish)

@@ -77,7 +77,9 @@ public class PlatformTests : IDisposable
 
         first.OnApplicationQuit();
         Assert.DoesNotContain(first.gameObject, GameObject.scene);
-        Platform made = Platform.Instance;
+        Platform made = null;
+        string awoke = log(() => made = Platform.Instance);
+        Assert.Single(awoke.Split('\n'), line => line.Contains("Platform Awake"));
         Assert.NotSame(first, made);
         Assert.Same(made.gameObject, GameObject.Find("Platform"));
     }
