@@ -239,9 +239,7 @@ public class Player : MatchBehavior
         // 如果差距是 delMax, 则返回 1
         // 如果差距是 0,      则返回 1 / 2
         // 如果差距是 -delMax. 则返回 0
-        float out2 = (deltaV + delMax) * 1 / (2 * delMax);
-
-        return Mathf.Clamp(out2, 0f, 1f);
+        return Mathf.Clamp((deltaV + delMax) / (2 * delMax), 0f, 1f);
     }
     #endregion
 
@@ -253,8 +251,7 @@ public class Player : MatchBehavior
 
     public float getMinDigDisFromBall()
     {
-        PlayerState ss = playerStates.getPlayerState(PlayerStates.DigBall);
-        DigBall digBall = ss as DigBall;
+        DigBall digBall = playerStates.getPlayerState(PlayerStates.DigBall) as DigBall;
         if (digBall != null)
             return digBall.getMinDigDisFromBall();
         else
@@ -440,8 +437,7 @@ public class Player : MatchBehavior
         //没有战术出现时，动画播放速度正常
 
 
-        var q = model.animation[ani_run];
-        q.speed = 1;
+        model.animation[ani_run].speed = 1;
     }
     public void restartBegin()
     {
@@ -685,14 +681,12 @@ public class Player : MatchBehavior
 
     public bool isDebugPlayer()
     {
-        string n = name;
-        return n.EndsWith("B1");
+        return name.EndsWith("B1");
     }
 
     public bool isControlledRole()
     {
-        bool ret = getPlayerRole() == PlayerRole.MainPlayer;
-        return getWhichPartGround() > 0 && ret;
+        return getWhichPartGround() > 0 && getPlayerRole() == PlayerRole.MainPlayer;
 
     }
 
