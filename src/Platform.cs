@@ -332,8 +332,7 @@ public class Platform : MonoBehaviour {
 		Debug.Log("Platform GetBonusCount >_<");
 		if(currentActivity != null)
 		{
-			int bonus = currentActivity.Call<int>("internalGetBonusCount");
-			return bonus;
+			return currentActivity.Call<int>("internalGetBonusCount");
 		}
 		return -1;
 	}
