@@ -19,8 +19,8 @@ public class ScreenTrails : MonoBehaviour {
 			Camera camera = mainCameraGo.GetComponent<Camera>();
 			disFromCamera = camera.near + 6f; 
 			float fieldOfView = camera.fieldOfView;
-			float halfHeightInRadius = fieldOfView / 2 * Mathf.Deg2Rad;
-			float height = Mathf.Tan(halfHeightInRadius) * disFromCamera;
+			float halfHeightInRadians = fieldOfView / 2 * Mathf.Deg2Rad;
+			float height = Mathf.Tan(halfHeightInRadians) * disFromCamera;
 			float width = height * Screen.width / Screen.height;
 			viewPortRec.Set(-width, height, 2 * width, 2 * height);
 			transform.localPosition = new Vector3(0, 0, disFromCamera);
@@ -122,7 +122,7 @@ public class ScreenTrails : MonoBehaviour {
 			{
 				pressed = false;
 				setScreenPosition(UICamera.currentTouch.pos);
-				Match.addDelayTask( (Object) => 
+				Match.addDelayTask( (obj) => 
 				                   {
 					getTrailRender().enabled = false;
 					}, 0.3f);	
