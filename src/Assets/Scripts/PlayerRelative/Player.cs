@@ -512,16 +512,16 @@ public class Player : MatchBehavior
         string leftFinger = "MiddleFinger1_L";
         var gameObjName = getModelName();
         GameObject obj = this.findChild(gameObjName);
-        GameObject softTransform = MatchBehavior.findChild(obj, leftFinger);
-        leftHandTracker = softTransform.AddComponent<PositionTracker>();
+        GameObject fingerGo = MatchBehavior.findChild(obj, leftFinger);
+        leftHandTracker = fingerGo.AddComponent<PositionTracker>();
     }
     void addRightHandTracker()
     {
         string rightFinger = "MiddleFinger1_R";
         var gameObjName = getModelName();
         GameObject obj = this.findChild(gameObjName);
-        GameObject softTransform = MatchBehavior.findChild(obj, rightFinger);
-        rightHandTracker = softTransform.AddComponent<PositionTracker>();
+        GameObject fingerGo = MatchBehavior.findChild(obj, rightFinger);
+        rightHandTracker = fingerGo.AddComponent<PositionTracker>();
     }
 
     #region 'Part of Ground'
@@ -664,17 +664,17 @@ public class Player : MatchBehavior
 
 
         //球太靠近某个点, 就需要向反方向移动几步. 具体多少步后续计算.
-        float detaX = Mathf.Sign(avoidPos.x);
-        float detaZ = 0f;
+        float dirX = Mathf.Sign(avoidPos.x);
+        float dirZ = 0f;
         if (avoidPos.z > 0)
-            detaZ = Mathf.Sign(avoidPos.z - 2);
+            dirZ = Mathf.Sign(avoidPos.z - 2);
         else
-            detaZ = Mathf.Sign(avoidPos.z - (-2));
+            dirZ = Mathf.Sign(avoidPos.z - (-2));
 
         float avoidDis = Consts.GROUND_WIDTH / 4;
 
-        finalPos.x -= avoidDis * detaX + MathU.randF(-0.5f, 0.5f);
-        finalPos.z -= avoidDis * detaZ + MathU.randF(-0.5f, 0.5f);
+        finalPos.x -= avoidDis * dirX + MathU.randF(-0.5f, 0.5f);
+        finalPos.z -= avoidDis * dirZ + MathU.randF(-0.5f, 0.5f);
 
         return finalPos;
     }
