@@ -449,15 +449,15 @@ public class Player : MatchBehavior
     {
         var modelName = getModelName();
         var model = findChild(modelName);
-        GameObject headTr = MatchBehavior.findChild(model, HAIRPARENT);
-        if (headTr != null)
+        GameObject headGo = MatchBehavior.findChild(model, HAIRPARENT);
+        if (headGo != null)
         {
-            var hairTr = headTr.transform.FindChild(hairName);
+            var hairTr = headGo.transform.FindChild(hairName);
             if (hairTr == null)
             {
                 var loadObj = Resources.Load(hairName, typeof(GameObject));
                 GameObject hair = Instantiate(loadObj) as GameObject;
-                hair.transform.parent = headTr.transform;
+                hair.transform.parent = headGo.transform;
                 hair.transform.localPosition = new Vector3(0, 0, 0);
                 hair.transform.localRotation = Quaternion.Euler(0, 0, 0);
                 hair.transform.localScale = Vector3.one;
